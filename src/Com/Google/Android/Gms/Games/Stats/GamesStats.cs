@@ -1,0 +1,34 @@
+namespace Com.Google.Android.Gms.Games.Stats
+{
+    /// <summary>
+    /// Read-only per-player statistics: session, purchase and spend figures with their
+    /// probabilities.
+    /// </summary>
+    public interface PlayerStats
+    {
+        float getAverageSessionLength();
+        float getChurnProbability();
+        int getDaysSinceLastPlayed();
+        int getNumberOfPurchases();
+        int getNumberOfSessions();
+        float getSessionPercentile();
+        float getSpendPercentile();
+        float getSpendProbability();
+        float getHighSpenderProbability();
+        float getTotalSpendNext28Days();
+    }
+
+    public interface Stats
+    {
+        /// <summary>
+        /// Returns a pending result typed on Stats_LoadPlayerStatsResultObject, not on the
+        /// Stats_LoadPlayerStatsResult interface below.
+        /// </summary>
+        Com.Google.Android.Gms.Common.Api.PendingResult<Stats_LoadPlayerStatsResultObject> loadPlayerStats(Com.Google.Android.Gms.Common.Api.GoogleApiClient arg_GoogleApiClient_1, bool arg_bool_2);
+    }
+
+    public interface Stats_LoadPlayerStatsResult : Com.Google.Android.Gms.Common.Api.Result
+    {
+        PlayerStats getPlayerStats();
+    }
+}
