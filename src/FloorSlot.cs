@@ -1,0 +1,6 @@
+/// <summary>
+/// A floor tile that a mirror can be placed on.
+/// </summary>
+public class FloorSlot : GridElement
+{
+}
