@@ -79,7 +79,7 @@ public static class Host
         var disableIfTutor = canvas.AddComponent<DisableIfTutor>();
 
         var cheatPopup = Node("CheatNextBoxPopup", canvas.transform, false).AddComponent<CheatNextBoxPopup>();
-        Button("Show", cheatPopup.transform, cheatPopup, "ShowLevels");
+        Button("Show", cheatPopup.transform, cheatPopup, "ShowLevels").onClick.AddPersistentListener(cheatPopup.gameObject, "SetActive", false);
 
         gui.LevelsMenu = Node("LevelsMenu", canvas.transform, false).AddComponent<BoxesGrid>();
         gui.LevelsMenu.BoxRoot = Node("Boxes", gui.LevelsMenu.transform);
@@ -106,8 +106,9 @@ public static class Host
         var rateUs = gui.GameMenu.AddComponent<RateUs>();
         Button("Levels", gui.GameMenu.transform, gui, "SetMenuState", 1);
         var rate = Node("Rate", gui.GameMenu.transform).transform;
-        foreach (var handler in new[] { "RedirectRate", "RateLater", "DontAskToRate", "TrySaveToCloud", "LoadStateFromCloud", "ShowSaveUI", "Logout", "ClearLocalState", "PassLevel" })
+        foreach (var handler in new[] { "RedirectRate", "RateLater", "DontAskToRate", "TrySaveToCloud", "LoadStateFromCloud", "ShowSaveUI", "Logout", "ClearLocalState" })
             Button(handler, rate, rateUs, handler);
+        Button("PassLevel", gui.GameMenu.transform, rateUs, "PassLevel");
         gui.HintPanel = Node("HintPanel", gui.GameMenu.transform).AddComponent<HintPanel>();
         var timer = Node("HintTimer", gui.GameMenu.transform).AddComponent<HintTimer>();
         gui.HintPanel.Hint = Button("Hint", gui.HintPanel.transform, gui.HintPanel, "OnUsed");
