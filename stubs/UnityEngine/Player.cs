@@ -164,15 +164,17 @@ namespace UnityEngine
             _stack.Push(routine);
         }
 
+        /// <summary>Never in the frame it yielded in.</summary>
         internal bool Ready
         {
             get
             {
+                if (Time.frameCount == _frame) return false;
                 if (_wait is WaitForSeconds || _wait is WaitForSecondsRealtime)
                     return (_wait is WaitForSeconds ? Time.time : Time.unscaledTime) >= _until;
                 if (_wait is WWW www) return www.isDone;
                 if (_wait is Coroutine c) return c._stack.Count == 0;
-                return Time.frameCount > _frame;
+                return true;
             }
         }
 
