@@ -26,6 +26,7 @@ public abstract class GameTest : IDisposable
     {
         Console.SetOut(_console);
         Player.Reset();
+        Directory.Delete(Application.persistentDataPath, true);
     }
 
     /// <summary>The host's scene, run until the level has loaded and come in.</summary>
