@@ -54,10 +54,7 @@ namespace GooglePlayGames.BasicApi
 
 namespace GooglePlayGames.BasicApi.Events
 {
-    public interface IEvent
-    {
-        string Id { get; }
-    }
+    public interface IEvent { }
 }
 
 namespace GooglePlayGames.BasicApi.SavedGame

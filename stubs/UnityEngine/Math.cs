@@ -237,8 +237,5 @@ namespace UnityEngine
         public static Color white { get { return new Color(1, 1, 1); } }
     }
 
-    public struct Color32
-    {
-        public byte r, g, b, a;
-    }
+    public struct Color32 { }
 }

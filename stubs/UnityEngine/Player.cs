@@ -172,9 +172,7 @@ namespace UnityEngine
                 if (Time.frameCount == _frame) return false;
                 if (_wait is WaitForSeconds || _wait is WaitForSecondsRealtime)
                     return (_wait is WaitForSeconds ? Time.time : Time.unscaledTime) >= _until;
-                if (_wait is WWW www) return www.isDone;
-                if (_wait is Coroutine c) return c._stack.Count == 0;
-                return true;
+                return !(_wait is WWW www) || www.isDone;
             }
         }
 
