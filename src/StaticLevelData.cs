@@ -21,17 +21,15 @@ public class StaticLevelData
 
     public static SearchData LevelData(string pathId)
     {
-        var group = Instance.LevelGroups.FirstOrDefault(g => g.Levels.Any(l => l.PathId == pathId));
-        return new SearchData { Group = group, Level = group == null ? null : group.Levels.First(l => l.PathId == pathId) };
+        return new SearchData { Group = Instance.LevelGroups.FirstOrDefault(g => g.Levels.Any(l => l.PathId == pathId)) };
     }
 
     /// <summary>
-    /// Where a level stands in the boxes, and the player's progress through them.
+    /// The box a level stands in, and the player's progress through the boxes.
     /// </summary>
     public class SearchData
     {
         public LevelGroup Group;
-        public LevelScene Level;
 
         public bool Complete(LevelScene level)
         {
