@@ -100,7 +100,7 @@ namespace UnityEngine
         public static void Frame()
         {
             Time.Advance();
-            foreach (var b in Live().Where(b => !b._started))
+            foreach (var b in Live())
                 if (b._onEnabled && !b._started)
                 {
                     b._started = true;
