@@ -149,7 +149,8 @@ namespace UnityEngine
 
         /// <summary>
         /// Calls the method on every MonoBehaviour; a string argument is converted to the
-        /// parameter's type, as a message from the Java side carries a string.
+        /// parameter's type, as a message from the Java side carries a string. A receiver's
+        /// exception is logged, as Unity does, and the caller goes on.
         /// </summary>
         public void SendMessage(string methodName, object value = null)
         {
@@ -165,6 +166,7 @@ namespace UnityEngine
                         break;
                     }
                     catch (InvalidCastException) { }
+                    catch (TargetInvocationException e) { Debug.Log(e.InnerException.GetType().Name + ": " + e.InnerException.Message); break; }
                 }
         }
 

@@ -14,7 +14,7 @@ namespace UnityEngine
 {
     public static class Application
     {
-        public static string persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "RayTrace");
+        public static string persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify), "RayTrace");
         public static string identifier = "com.DefaultCompany.RayTrace";
         public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
         public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
