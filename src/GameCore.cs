@@ -29,7 +29,7 @@ public class GameCore : MonoBehaviour
         LevelLoader = gameObject.AddComponent<LevelLoader>();
         PlayerState = PlayerState.Load();
         SocialManager = new SocialManager();
-        AdManager = new AdManager();
+        AdManager = gameObject.AddComponent<AdManager>();
     }
 
     void Start()

@@ -20,6 +20,7 @@ public class GameInput : MonoBehaviour {
 
 	BoxCollider _boxCollider;
 	int _lastFrameUpdated;
+	bool _bordersStale;
 
 	/// <summary>
 	/// RemoveAllListeners also drops listeners that others added to Drag.
@@ -64,12 +65,14 @@ public class GameInput : MonoBehaviour {
 
 	public void UpdateBorders() {
 		if (!GameInputModifier.CameraDrag) return;
-		// Several grid changes in one frame rebuild the bounds only once.
-		if (_lastFrameUpdated == Time.frameCount) return;
+		// Several grid changes in one frame rebuild the bounds at the first, then once in LateUpdate.
+		_bordersStale = _lastFrameUpdated == Time.frameCount;
+		if (_bordersStale) return;
 		_lastFrameUpdated = Time.frameCount;
-		Bounds bounds = new Bounds();
-		foreach (var tile in Level.Instance.Grid.Tiles.Where(t => t.Value.State != Tile.StateEnum.None))
-			bounds.Encapsulate(tile.Key);
+		var tiles = Level.Instance.Grid.Tiles.Where(t => t.Value.State != Tile.StateEnum.None).Select(t => t.Key).ToList();
+		Bounds bounds = new Bounds(tiles.FirstOrDefault(), Vector3.zero);
+		foreach (var tile in tiles)
+			bounds.Encapsulate(tile);
 		// Bounds.Expand grows the total size, so each side moves out by half BoundsExpandDelta.
 		bounds.Expand(Level.Instance.Settings.BoundsExpandDelta);
 		CameraBorders.transform.position = bounds.center;
@@ -81,6 +84,11 @@ public class GameInput : MonoBehaviour {
 	/// Order matters: input, then inertia, then clamping last so it corrects the final position.
 	/// </summary>
 	private void LateUpdate() {
+		if (_bordersStale) {
+			_bordersStale = false;
+			_lastFrameUpdated = 0;
+			UpdateBorders();
+		}
 		if (_input) {
 			GameCamera.ProcessInput();
 			_input = false;

@@ -97,7 +97,7 @@ public class MyTween : MonoBehaviour
 
 	public void hhe()
 	{
-		this.is_show_sound = true;
+		this.is_show_sound = false;
 	}
 
 	private void Start()

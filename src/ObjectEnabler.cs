@@ -7,6 +7,7 @@ using UnityEngine.Events;
 public class ObjectEnabler : MonoBehaviour
 {
     private int _thenByDivider = 1000;
+    private bool _outSwept;
     public UnityEvent OnOutCompleted = new UnityEvent();
 
     public void AnimateIn(Transform root)
@@ -17,6 +18,7 @@ public class ObjectEnabler : MonoBehaviour
 
     private IEnumerator Run(Transform root, bool isIn)
     {
+        _outSwept = false;
         // Includes animators on inactive children.
         var animators = GetComponentsInChildren<Animator>(true);
         var elements = animators
@@ -46,12 +48,21 @@ public class ObjectEnabler : MonoBehaviour
             element.GetComponentInParent<Animator>().Play(state);
         }
         // OnOutCompleted fires only for OUT runs, and only after root is inactive in the
-        // hierarchy.
+        // hierarchy; when root is this object, that stops this run and OnDisable fires it.
+        _outSwept = !isIn;
         while (root.gameObject.activeInHierarchy)
             yield return new WaitForSeconds(0.01f);
 
         if (!isIn)
             OnOutCompleted.Invoke();
+    }
+
+    private void OnDisable()
+    {
+        if (!_outSwept || gameObject.activeInHierarchy)
+            return;
+        _outSwept = false;
+        OnOutCompleted.Invoke();
     }
 
     public bool InOut

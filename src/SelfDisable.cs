@@ -10,7 +10,6 @@ public class SelfDisable : MonoBehaviour
         // stops the pending coroutine.
         StartCoroutine(Extensions.DelayedAction(_time, () =>
         {
-            enabled = false;
             gameObject.SetActive(false);
         }));
     }

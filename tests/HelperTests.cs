@@ -46,7 +46,7 @@ public class HelperTests : GameTest
     }
 
     [Fact]
-    public void ObjectEnablerBringsFloorSlotsInFirst()
+    public void ObjectEnablerBringsFloorSlotsInFirstAndReportsTheOutOnceHidden()
     {
         var enabler = new GameObject("Root").AddComponent<ObjectEnabler>();
         var order = new List<string>();
@@ -64,6 +64,13 @@ public class HelperTests : GameTest
         enabler.InOut = true;
         Run("frames 3");
         Assert.Equal(new[] { "FloorSlot", "GridElement" }, order);
+        var outs = 0;
+        enabler.OnOutCompleted.AddListener(() => outs++);
+        enabler.InOut = false;
+        Run("frames 3");
+        Assert.Equal(0, outs);
+        enabler.gameObject.SetActive(false);
+        Assert.Equal(1, outs);
     }
 
     [Fact]
@@ -82,6 +89,9 @@ public class HelperTests : GameTest
         Run("wait 0.2");
         Assert.False(target.activeSelf || selfDisable.gameObject.activeSelf);
         Assert.False(selfDestruct);
+        selfDisable.gameObject.SetActive(true);
+        Run("wait 1.1");
+        Assert.False(selfDisable.gameObject.activeSelf);
     }
 
     [Fact]

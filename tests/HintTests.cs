@@ -43,6 +43,8 @@ public class HintTests : GameTest
         Assert.Null(Find(Timer + "Timer"));
         Run("click " + Timer + "ShowAd");
         Assert.Contains("Java com.renrovan.gxzz.vivo.MainActivity.watchad()", Log.ToString());
+        Assert.True(Find(Timer + "ShowAd"));
+        Run("send GameCore OnRewardVideoFinished");
         Assert.Null(Find(Timer + "ShowAd"));
         Assert.True(Find(Timer + "Timer"));
         Assert.True(Find<Button>(Panel + "HintNext").interactable);

@@ -62,10 +62,10 @@ namespace RayTrace.GUI
 		public void WatchAd()
 		{
 			Debug.Log("HintTimerWatchAd");
+			// The reward is granted once the Java side reports the video watched to the end.
+			GameCore.Instance.AdManager.OnFinished.AddListener(OnRewardVideoFinished);
 			var pStringClass = new AndroidJavaObject("com.renrovan.gxzz.vivo.MainActivity");
 			pStringClass.CallStatic("watchad");
-			// The reward is granted right after the Java call returns, not on a callback.
-			OnRewardVideoFinished();
 		}
 		public void OnRewardVideoFinished()
 		{

@@ -321,6 +321,7 @@ namespace Raytrace.GameInput {
 					Gizmos.DrawLine(res[2], res[0]);
 					break;
 				case BorderTypeEnum.Center:
+					if (_camera == null) return;
 					Gizmos.color = Color.green;
 					float other;
 					var ray1 = _camera.ViewportPointToRay(Vector2.one * 0.5f);
