@@ -1,5 +1,4 @@
 using UnityEngine;
-using StateMachineBehaviour = UnityEngine.StateMachineBehaviour;
 
 /// <summary>
 /// Forwards Animator state enter, update and exit to inspector events, passing the animator's

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using EventTrigger = UnityEngine.EventSystems.EventTrigger;
 
 
 [DisallowMultipleComponent, RequireComponent(typeof(Camera))]

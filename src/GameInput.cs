@@ -2,7 +2,6 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using EventTrigger = UnityEngine.EventSystems.EventTrigger;
 
 /// <summary>
 /// Wires gestures, camera, and borders, and runs the camera steps in LateUpdate.

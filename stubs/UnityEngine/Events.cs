@@ -170,7 +170,5 @@ namespace UnityEngine.EventSystems
         public RaycastResult pointerCurrentRaycast;
     }
 
-    public class EventTrigger : MonoBehaviour { }
-
     public class PhysicsRaycaster : Behaviour { }
 }
