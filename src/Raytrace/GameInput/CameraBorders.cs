@@ -49,14 +49,14 @@ namespace Raytrace.GameInput {
 		private float _zVel;
 
 		/// <summary>
-		/// farClipPlane must be set before VieportPoints, which copies it into the corner points.
+		/// farClipPlane must be set before ViewportPoints, which copies it into the corner points.
 		/// SetupRig creates RigGroundPoint.
 		/// </summary>
 		public CameraBorders Init() {
 			_camInput = FindObjectOfType<GameCamera>();
 			_camera = _camInput.GetComponent<Camera>();
 			_camera.farClipPlane = 60;
-			VieportPoints();
+			ViewportPoints();
 			SetupRig();
 			return this;
 		}
@@ -145,7 +145,7 @@ namespace Raytrace.GameInput {
 			strictDelta = Vector3.zero;
 			float e;
 			var ray = _camera.ViewportPointToRay(Vector2.one * 0.5f);
-			var raycast = _groundPlane.Raycast(ray, out e);
+			_groundPlane.Raycast(ray, out e);
 			var point = ray.GetPoint(e);
 			// Inside the soft box both deltas are still zero, so this returns None.
 			if (_boundsElastic.Contains(point))
@@ -153,8 +153,8 @@ namespace Raytrace.GameInput {
 					ClampTypeEnum.Elastic : ClampTypeEnum.Strict;
 			var closestElasticPoint = _boundsElastic.ClosestPoint(point);
 			var closestStrictPoint = _boundsStrict.ClosestPoint(point);
-			elasticDelta = QuarterXZ(elasticDelta, point - closestElasticPoint);
-			strictDelta = QuarterXZ(strictDelta, point - closestStrictPoint);
+			elasticDelta = MaxAbsXZ(elasticDelta, point - closestElasticPoint);
+			strictDelta = MaxAbsXZ(strictDelta, point - closestStrictPoint);
 			return strictDelta == Vector3.zero ? elasticDelta == Vector3.zero ? ClampTypeEnum.None :
 				ClampTypeEnum.Elastic : ClampTypeEnum.Strict;
 		}
@@ -193,14 +193,14 @@ namespace Raytrace.GameInput {
 			for (int i = 0; i < _viewportPoints.Length; i++) {
 				float enter;
 				var ray = _camera.ViewportPointToRay(_viewportPoints[i]);
-				var raycast = _groundPlane.Raycast(ray, out enter);
+				_groundPlane.Raycast(ray, out enter);
 				var point = ray.GetPoint(enter);
 				if (_boundsElastic.Contains(point))
 					continue;
 				var closestElasticPoint = _boundsElastic.ClosestPoint(point);
 				var closestStrictPoint = _boundsStrict.ClosestPoint(point);
-				elasticDelta = QuarterXZ(elasticDelta, point - closestElasticPoint);
-				strictDelta = QuarterXZ(strictDelta, point - closestStrictPoint);
+				elasticDelta = MaxAbsXZ(elasticDelta, point - closestElasticPoint);
+				strictDelta = MaxAbsXZ(strictDelta, point - closestStrictPoint);
 			}
 			if (strictDelta != Vector3.zero)
 				return ClampTypeEnum.Strict;
@@ -219,7 +219,7 @@ namespace Raytrace.GameInput {
 		/// Takes the larger-magnitude value per axis for X and Z only; Y comes from lhs. Example:
 		/// lhs.x = 1, rhs.x = -3 gives -3.
 		/// </summary>
-		private static Vector3 QuarterXZ(Vector3 lhs, Vector3 rhs) {
+		private static Vector3 MaxAbsXZ(Vector3 lhs, Vector3 rhs) {
 			var res = lhs;
 			res.x = MaxAbs(lhs.x, rhs.x);
 			res.z = MaxAbs(lhs.z, rhs.z);
@@ -233,22 +233,20 @@ namespace Raytrace.GameInput {
 		/// later zoom moves it along the rig's local Z.
 		/// </summary>
 		private void SetupRig() {
-			var prent = new GameObject("CameraRig");
-			RigGroundPoint = prent.transform;
+			RigGroundPoint = new GameObject("CameraRig").transform;
 			RigGroundPoint.SetSiblingIndex(0);
 			RigGroundPoint.position = transform.position;
 			_groundPlane = new Plane(Vector3.up, RigGroundPoint.position);
-			float enter, distanceToPoint,y;
-			var groundPoint = RigGroundPoint.position;
-			y = groundPoint.y;
+			float enter, y;
+			y = RigGroundPoint.position.y;
 			var cameraTransform = _camera.transform;
 			var ray = new Ray(cameraTransform.position, cameraTransform.forward);
 			_groundPlane.Raycast(ray, out enter);
 			RigGroundPoint.position = ray.GetPoint(enter);
-			var vector3 = RigGroundPoint.position;
+			var position = RigGroundPoint.position;
 
-			vector3.y = y;
-			RigGroundPoint.position = vector3;
+			position.y = y;
+			RigGroundPoint.position = position;
 			RigGroundPoint.rotation = Quaternion.LookRotation(
 				RigGroundPoint.InverseTransformDirection(RigGroundPoint.position - cameraTransform.position));
 			_camera.transform.SetParent(RigGroundPoint, true);
@@ -269,10 +267,10 @@ namespace Raytrace.GameInput {
 			_boundsStrict = new Bounds(transform.position,
 				new Vector3(Size.x + delta * 2f, 0.1f, Size.y + delta * 2f));
 			_boundsElastic = _boundsStrict;
-			var vector3 = _boundsStrict.size;
-			vector3.x -= delta * 2f;
-			vector3.z -= delta * 2f;
-			_boundsElastic.size = vector3;
+			var size = _boundsStrict.size;
+			size.x -= delta * 2f;
+			size.z -= delta * 2f;
+			_boundsElastic.size = size;
 			return _boundsStrict;
 		}
 
@@ -280,7 +278,7 @@ namespace Raytrace.GameInput {
 		/// Corner order is (0,0), (0,1), (1,0), (1,1); the gizmo outline depends on it, drawing
 		/// 0-1-3-2.
 		/// </summary>
-		private void VieportPoints() {
+		private void ViewportPoints() {
 			_viewportPoints = new Vector3[4];
 			var idx = 0;
 			for (var i = 0; i < 2; i++)
@@ -304,14 +302,14 @@ namespace Raytrace.GameInput {
 					for (var i = 0; i < _viewportPoints.Length; i++) {
 						var ray = _camera.ViewportPointToRay(_viewportPoints[i]);
 						float enter;
-						var raycast = _groundPlane.Raycast(ray, out enter);
+						_groundPlane.Raycast(ray, out enter);
 						res[i] = ray.GetPoint(enter);
 						if (_boundsElastic.Contains(res[i]))
 							continue;
 						Gizmos.color = DebugColors[i];
-						var vector3 = _boundsElastic.ClosestPoint(res[i]);
+						var closestPoint = _boundsElastic.ClosestPoint(res[i]);
 						Gizmos.DrawSphere(res[i], 0.3f);
-						Gizmos.DrawCube(vector3, Vector3.one * 0.6f);
+						Gizmos.DrawCube(closestPoint, Vector3.one * 0.6f);
 					}
 
 					Gizmos.color = Color.white;
@@ -323,13 +321,13 @@ namespace Raytrace.GameInput {
 				case BorderTypeEnum.Center:
 					if (_camera == null) return;
 					Gizmos.color = Color.green;
-					float other;
-					var ray1 = _camera.ViewportPointToRay(Vector2.one * 0.5f);
-					var centerHit = _groundPlane.Raycast(ray1, out other);
-					var point = ray1.GetPoint(other);
+					float centerEnter;
+					var centerRay = _camera.ViewportPointToRay(Vector2.one * 0.5f);
+					_groundPlane.Raycast(centerRay, out centerEnter);
+					var point = centerRay.GetPoint(centerEnter);
 					Gizmos.DrawSphere(point, 0.1f);
-					var vector31 = _boundsElastic.ClosestPoint(point);
-					Gizmos.DrawCube(vector31, Vector3.one * 0.2f);
+					var closestCenterPoint = _boundsElastic.ClosestPoint(point);
+					Gizmos.DrawCube(closestCenterPoint, Vector3.one * 0.2f);
 					break;
 			}
 		}
