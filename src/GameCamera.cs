@@ -105,7 +105,7 @@ public class GameCamera : MonoBehaviour {
     /// The speed is applied per call, not scaled by time. Lerp by a growing age makes the decay
     /// speed up, and it reaches zero once the age is 1.
     /// </summary>
-    public void ApplyIntertia() {
+    public void ApplyInertia() {
 	    if (!Inertia) return;
         var vCurTouchPos = Input.mousePosition;
         if (_inertiaActive && _inertiaSpeed.magnitude > 0.01f) {
@@ -166,8 +166,7 @@ public class GameCamera : MonoBehaviour {
         var vCurTouchPos = Input.mousePosition;
         _ray = UnityEngine.Camera.main.ScreenPointToRay(vCurTouchPos);
 
-        var xzPlane = XzPlane;
-        xzPlane.Raycast(_ray, out f);
+        XzPlane.Raycast(_ray, out f);
         if (Input.GetMouseButton(0)) {
 	        if (_bInTouch) {
 		        if (Input.touchCount < 2) {
@@ -207,16 +206,15 @@ public class GameCamera : MonoBehaviour {
         }
 
         if (Input.touchCount != 2) return;
-	        var Touch0 = Input.GetTouch(0);
-	        var Touch1 = Input.GetTouch(1);
-	        var dir = Touch1.position - Touch0.position;
+	        var touch0 = Input.GetTouch(0);
+	        var touch1 = Input.GetTouch(1);
+	        var dir = touch1.position - touch0.position;
 	        var distance = dir.magnitude;
-	        dir.Normalize();
-	        var vPinchCenter =(Vector3)((Touch1.position - Touch0.position) * 0.5f + Touch0.position);
+	        var vPinchCenter = (touch1.position - touch0.position) * 0.5f + touch0.position;
 	        _ray = UnityEngine.Camera.main.ScreenPointToRay(vPinchCenter);
 	        if (_inPinch) {
-		        var v1 = Touch0.position - _vTouchPosStart[0];
-		        var v2 = Touch1.position - _vTouchPosStart[1];
+		        var v1 = touch0.position - _vTouchPosStart[0];
+		        var v2 = touch1.position - _vTouchPosStart[1];
 		        // Zoom starts once the fingers have moved a combined squared distance over 1
 		        // pixel.
 		        if (v1.sqrMagnitude + v2.sqrMagnitude > 1f)
@@ -238,8 +236,7 @@ public class GameCamera : MonoBehaviour {
     
     public bool Zooming {
 	    get {
-		    var res = false;
-		    return _inPinch ?  true: res;
+		    return _inPinch;
 	    }
     }
 
@@ -265,12 +262,12 @@ public class GameCamera : MonoBehaviour {
     public void ResetZoomTouch() {
 	    PinchType = PinchType.None;
 	    if (Input.touchCount >= 2) {
-		    var Touch0 = Input.GetTouch(0);
-		    var Touch1 = Input.GetTouch(1);
-		    var dir = Touch1.position - Touch0.position;
+		    var touch0 = Input.GetTouch(0);
+		    var touch1 = Input.GetTouch(1);
+		    var dir = touch1.position - touch0.position;
 		    var distance = dir.magnitude;
-		    _vTouchPosStart[0] = Touch0.position;
-		    _vTouchPosStart[1] = Touch1.position;
+		    _vTouchPosStart[0] = touch0.position;
+		    _vTouchPosStart[1] = touch1.position;
 		    _fPinchDistanceStart = distance;
 	    }
 	    _zoomStart = CurrentZoom;

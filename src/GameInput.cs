@@ -97,7 +97,7 @@ public class GameInput : MonoBehaviour {
 	}
 
 	private void PostprocessInput() {
-		GameCamera.ApplyIntertia();
+		GameCamera.ApplyInertia();
 		if (GameInputModifier.CameraDrag) CameraBorders.TryClamp(Input.touchCount > 0 || Input.GetMouseButton(0));
 	}
 }
