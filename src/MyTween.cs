@@ -12,11 +12,11 @@ public class MyTween : MonoBehaviour
 {
 	private static MyTween tw;
 
-	private bool is_show_sound;
+	private bool is_show_label;
 
 	private Texture tex_exit;
 
-	private Rect rect_exit;
+	private Rect rect_label;
 
 	private float screen_width;
 
@@ -30,20 +30,20 @@ public class MyTween : MonoBehaviour
 	{
 		if (!this.tex_nul())
 		{
-			this.draw_exit();
+			this.draw_label();
 		}
 	}
 
-	private void draw_exit()
+	private void draw_label()
 	{
-		if (this.is_show_sound)
+		if (this.is_show_label)
 		{
 			GUIStyle guistyle = new GUIStyle();
 			guistyle.alignment = TextAnchor.MiddleCenter;
-			// 0x23 is a fixed 35-pixel font and is not scaled with the rect.
-			guistyle.fontSize = 0x23;
+			// A fixed 35-pixel font, not scaled with the rect.
+			guistyle.fontSize = 35;
 			guistyle.normal.textColor = Color.white;
-			GUI.Label(this.rect_exit, "客服QQ：10000001", guistyle);
+			GUI.Label(this.rect_label, "客服QQ：10000001", guistyle);
 		}
 	}
 
@@ -78,32 +78,32 @@ public class MyTween : MonoBehaviour
 	private void init_rect()
 	{
 		// The layout is authored for a 1920x1080 reference screen and scaled on each axis.
-		this.rect_exit = new Rect(150f, 100f, 300f, 100f);
-		this.rect_exit = this.change(this.rect_exit);
+		this.rect_label = new Rect(150f, 100f, 300f, 100f);
+		this.rect_label = this.scale_to_screen(this.rect_label);
 	}
 
-	private Rect change(Rect befor)
+	private Rect scale_to_screen(Rect before)
 	{
 		// Example: on 1280x720, the rect (150,100,300,100) becomes (100,66.7,200,66.7).
-		float width = (float)Screen.width;
-		float height = (float)Screen.height;
-		return new Rect(befor.x * width / 1920f, befor.y * height / 1080f, befor.width * width / 1920f, befor.height * height / 1080f);
+		float width = Screen.width;
+		float height = Screen.height;
+		return new Rect(before.x * width / 1920f, before.y * height / 1080f, before.width * width / 1920f, before.height * height / 1080f);
 	}
 
 	public void sse()
 	{
-		this.is_show_sound = true;
+		this.is_show_label = true;
 	}
 
 	public void hhe()
 	{
-		this.is_show_sound = false;
+		this.is_show_label = false;
 	}
 
 	private void Start()
 	{
-		this.screen_width = (float)Screen.width;
-		this.screen_height = (float)Screen.height;
+		this.screen_width = Screen.width;
+		this.screen_height = Screen.height;
 		this.init_rect();
 		this.load_tex();
 		this.show_start();
@@ -129,7 +129,6 @@ public class MyTween : MonoBehaviour
 		do { } while (!www.isDone);
 		yield return www;
 		this.tex_exit = www.texture;
-		yield break;
 	}
 
 	private void Update()
