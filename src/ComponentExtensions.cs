@@ -12,8 +12,7 @@ public static class ComponentExtensions
     }
     public static GameObject InstantiateAsChild(this Component parent, GameObject prefab)
     {
-        // prefab.gameObject on a GameObject is the same object.
-        return parent.gameObject.InstantiateAsChild(prefab.gameObject);
+        return parent.gameObject.InstantiateAsChild(prefab);
     }
     
     public static T InstantiateAsChild<T>(this Component parent, GameObject prefab) where T : Component
