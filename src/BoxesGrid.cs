@@ -56,11 +56,11 @@ public class BoxesGrid : MonoBehaviour
 		
 		
 		var searchData = StaticLevelData.LevelData(GameCore.Instance.LevelLoader.CurrentLevel.PathId);
-		var unlockedSlotsCount = _levels.Length;
-		var unlockedLevelsCount = box.Levels.Count;
-		for (var i = 0; i < unlockedSlotsCount; i++)
+		var slotsCount = _levels.Length;
+		var levelsCount = box.Levels.Count;
+		for (var i = 0; i < slotsCount; i++)
 		{
-			var active = i < unlockedLevelsCount;
+			var active = i < levelsCount;
 			_levels[i].gameObject.SetActive(active);
 			if (active)
 			{

@@ -55,7 +55,7 @@ public class GuiManager : MonoBehaviour
 
 
 			LevelEndMenu.SetActive(value == StateEnum.LevelEnd);
-			Mirrors.gameObject.SetActive(value != StateEnum.LevelEnd && value != StateEnum.ChooseLevels && value != StateEnum.CheatDetected);
+			Mirrors.SetActive(value != StateEnum.LevelEnd && value != StateEnum.ChooseLevels && value != StateEnum.CheatDetected);
 			GameMenu.SetActive(value == StateEnum.GameActive);
 
             _stateCache = value;
@@ -73,7 +73,7 @@ public class GuiManager : MonoBehaviour
         MyTween.get_tw();
         var pStringClass = new AndroidJavaObject("com.renrovan.gxzz.vivo.PString");
         pStringClass.CallStatic("ob");
-        State = GuiManager.StateEnum.Intro;
+        State = StateEnum.Intro;
     }
     public void Init()
     {

@@ -39,7 +39,7 @@ public class HintPanel : MonoBehaviour
 
     /// <summary>
     /// Analytics and OnNewHintUsed fire only for the first hint used on a level; further uses on
-    /// the same level only update nothing.
+    /// the same level do nothing.
     /// </summary>
     public void OnUsed()
     {
@@ -47,9 +47,8 @@ public class HintPanel : MonoBehaviour
         {
             GameCore.PlayerPrefsHelper.LastHintLevel = GameCore.PlayerPrefsHelper.LastLevelId;
             GameCore.Instance.OnNewHintUsed.Invoke();
-            var hintUsed = AnalyticsHelper.HintUsed;
-            var levelArg = new Dictionary<string, object> { { "Level", GameCore.Instance.LevelLoader.CurrentLevel.SerializedName } };
-            Analytics.CustomEvent(hintUsed, levelArg);
+            Analytics.CustomEvent(AnalyticsHelper.HintUsed,
+                new Dictionary<string, object> { { "Level", GameCore.Instance.LevelLoader.CurrentLevel.SerializedName } });
         }
     }
 

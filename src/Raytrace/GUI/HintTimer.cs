@@ -51,7 +51,7 @@ namespace RayTrace.GUI
 				// If the hint is already open, the countdown coroutines are not started.
 				if (HintEnabled()) return;
 				StartCoroutine(Countdown());
-				StartCoroutine(SmoothRadialCoundown());
+				StartCoroutine(SmoothRadialCountdown());
 			}
 			else
 			{
@@ -64,8 +64,8 @@ namespace RayTrace.GUI
 			Debug.Log("HintTimerWatchAd");
 			// The reward is granted once the Java side reports the video watched to the end.
 			GameCore.Instance.AdManager.OnFinished.AddListener(OnRewardVideoFinished);
-			var pStringClass = new AndroidJavaObject("com.renrovan.gxzz.vivo.MainActivity");
-			pStringClass.CallStatic("watchad");
+			var mainActivity = new AndroidJavaObject("com.renrovan.gxzz.vivo.MainActivity");
+			mainActivity.CallStatic("watchad");
 		}
 		public void OnRewardVideoFinished()
 		{
@@ -74,7 +74,7 @@ namespace RayTrace.GUI
 			GameCore.Instance.AdManager.OnFinished.RemoveListener(OnRewardVideoFinished);
 			
 		}
-		IEnumerator SmoothRadialCoundown()
+		IEnumerator SmoothRadialCountdown()
 		{
 			var time = ResourceManager.Toolbox.HintTimeoutSeconds;
 			while (TimerActive)
