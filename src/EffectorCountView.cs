@@ -60,13 +60,13 @@ public class EffectorCountView : MonoBehaviour
         _gestureDrag.OnDragBegin.AddListener(e =>
         {
             Toggle.isOn = true;
-            TryPlace(e);
+            TryCreatePreview(e);
         });
         _gestureDrag.OnDragEvent.AddListener(e =>
         {
             // The drag preview is hidden while the pointer is not over a valid world point.
             if (_fx) _fx.gameObject.SetActive(Valid(e));
-            if (TryPlace(e))
+            if (TryCreatePreview(e))
             {
                 _fx.OnDrag(e);
             }
@@ -74,7 +74,7 @@ public class EffectorCountView : MonoBehaviour
         _gestureDrag.OnDragEnd.AddListener(e =>
         {
             if (_fx) Destroy(_fx.gameObject);
-            if (TryPlace(e) && Valid(e))
+            if (TryCreatePreview(e) && Valid(e))
             {
                 OnPlace(e.pointerCurrentRaycast.worldPosition);
             }
@@ -93,7 +93,7 @@ public class EffectorCountView : MonoBehaviour
     /// <summary>
     /// Creates the preview at most once per drag; true means a preview now exists.
     /// </summary>
-    bool TryPlace(PointerEventData e)
+    bool TryCreatePreview(PointerEventData e)
     {
         if (_fx) return true;
         if (!Valid(e)) return false;
@@ -103,8 +103,8 @@ public class EffectorCountView : MonoBehaviour
 
     public string CountText { set{ _text.text = value; OnCountChanged.Invoke(); } }
 
-	public void OnPlace(Vector3 t)
+	public void OnPlace(Vector3 point)
 	{
-		Level.Instance.PlaceMirror(t);
+		Level.Instance.PlaceMirror(point);
 	}
 }
