@@ -36,10 +36,9 @@ public static class Extensions
     public static int GenerateHashCode(params int[] fieldHashes)
     {
         var result = 17;
-        for (int i = 0, fieldHashesCount = fieldHashes.Length; i < fieldHashesCount; i++)
+        for (var i = 0; i < fieldHashes.Length; i++)
         {
-            var hash = fieldHashes[i];
-            result = result * 23 + hash;
+            result = result * 23 + fieldHashes[i];
         }
 
         return result;

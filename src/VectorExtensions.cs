@@ -55,18 +55,18 @@ public static class VectorExtensions
         r1 = r1.ForcePlaneXZ();
         r2 = r2.ForcePlaneXZ();
 
-        var C1_to_C0 = r1 - o1;
-        var C2_to_C3 = r2 - o2;
+        var segment1 = r1 - o1;
+        var segment2 = r2 - o2;
 
         intersection = Vector3.zero;
         //Are the lines parallel? If so, no intersection possible.
-        var k = Vector3.Dot(C1_to_C0, C2_to_C3.Perp2D());
+        var k = Vector3.Dot(segment1, segment2.Perp2D());
         // k is squared, so |k| below about 0.0316 counts as parallel. Because k grows with both
         // lengths, very short segments are also rejected.
         if (k * k < Tolerance)
             return false;
-        var f1 = Vector3.Dot(o2 - o1, C2_to_C3.Perp2D()) / k;
-        var f2 = Vector3.Dot(o1 - o2, C1_to_C0.Perp2D()) / Vector3.Dot(C2_to_C3, C1_to_C0.Perp2D());
+        var f1 = Vector3.Dot(o2 - o1, segment2.Perp2D()) / k;
+        var f2 = Vector3.Dot(o1 - o2, segment1.Perp2D()) / Vector3.Dot(segment2, segment1.Perp2D());
         if (!f1.InsideInterval() || !f2.InsideInterval())
             return false;
         // f1 is the fraction along o1→r1, so the point lies on the first segment.
