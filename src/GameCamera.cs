@@ -210,7 +210,7 @@ public class GameCamera : MonoBehaviour {
 	        var touch1 = Input.GetTouch(1);
 	        var dir = touch1.position - touch0.position;
 	        var distance = dir.magnitude;
-	        var vPinchCenter = (touch1.position - touch0.position) * 0.5f + touch0.position;
+	        var vPinchCenter = dir * 0.5f + touch0.position;
 	        _ray = UnityEngine.Camera.main.ScreenPointToRay(vPinchCenter);
 	        if (_inPinch) {
 		        var v1 = touch0.position - _vTouchPosStart[0];

@@ -237,8 +237,8 @@ namespace Raytrace.GameInput {
 			RigGroundPoint.SetSiblingIndex(0);
 			RigGroundPoint.position = transform.position;
 			_groundPlane = new Plane(Vector3.up, RigGroundPoint.position);
-			float enter, y;
-			y = RigGroundPoint.position.y;
+			float enter;
+			var y = RigGroundPoint.position.y;
 			var cameraTransform = _camera.transform;
 			var ray = new Ray(cameraTransform.position, cameraTransform.forward);
 			_groundPlane.Raycast(ray, out enter);
